@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Pole gets all its behaviour from the low and high limits of its base class.
+/// </summary>
+public class IntPoleController : IntTraversableController
+{
+
+}
