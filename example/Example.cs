@@ -83,6 +83,10 @@ public static class Example
         {
             Console.WriteLine($"level {Array.IndexOf(levels, level)} time {Host.Get(level, "time"):F2}");
         }
+        if (!levels.Any(l => l.gameObject.activeSelf))
+        {
+            Console.WriteLine("no level active");
+        }
         Console.WriteLine($"player {player.position} facing {player.forward}");
         Console.WriteLine($"tutorial text \"{GameObject.Find("Tutorial Text").GetComponent<Text>().text}\"");
         for (int i = 0; i < levels.Length; i++)
