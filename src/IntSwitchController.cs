@@ -35,6 +35,6 @@ public class IntSwitchController : Resettable
         activated = false;
         // Only the lever and flag are reset here; targets keep their state until their own
         // ResetLevel runs.
-        lever.rotation = Quaternion.Euler(0, 0, -15);
+        lever.localRotation = Quaternion.Euler(0, 0, -15);
     }
 }

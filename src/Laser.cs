@@ -35,10 +35,11 @@ public class Laser : SwitchTarget
         Vector3 pos = transform.position;
         Vector3 dir = transform.up;
         RaycastHit hit;
+        int bounces = 0;
         line.positionCount = 1;
         line.SetPosition(0, pos);
-        // Follows reflections until the ray misses or hits a non-mirror; an endless loop between
-        // mirrors never stops the do-while.
+        // Follows reflections until the ray misses, hits a non-mirror or has bounced 100 times, so
+        // mirrors facing each other do not loop forever.
         do
         {
             // Layer mask -5 has every bit set except bit 2, and triggers are ignored.
@@ -50,7 +51,7 @@ public class Laser : SwitchTarget
                 line.positionCount++;
                 line.SetPosition(line.positionCount - 1, pos);
             }
-        } while (hit.transform != null && hit.transform.CompareTag("Mirror"));
+        } while (hit.transform != null && hit.transform.CompareTag("Mirror") && ++bounces < 100);
         // The target is switched only when the hit changes, so a steady beam does not resend true
         // each frame.
         if (hit.transform != target)

@@ -40,7 +40,7 @@ public class SwitchDelay : SwitchTarget
             {
                 // Fires once per target when time reaches onDelay[i]; with onDelay 0.5 the target
                 // turns on half a second after activation.
-                if (states[i] != time >= onDelay[i])
+                if (!states[i] && time >= onDelay[i])
                 {
                     states[i] = true;
                     targets[i].Switch(true);
@@ -52,7 +52,7 @@ public class SwitchDelay : SwitchTarget
             for (int i = 0; i < states.Length; i++)
             {
                 // While inactive, a target still on is switched off once time passes offDelay[i].
-                if (states[i] == time >= offDelay[i])
+                if (states[i] && time >= offDelay[i])
                 {
                     states[i] = false;
                     targets[i].Switch(false);
@@ -64,6 +64,7 @@ public class SwitchDelay : SwitchTarget
     public override void ResetLevel()
     {
         time = 0;
+        active = false;
         states = new bool[targets.Length];
         for (int i = 0; i < states.Length; i++)
         {

@@ -11,8 +11,8 @@ public class SwitchMirror : SwitchTarget
     private Quaternion onRotation;
     [SerializeField]private float offAngle = 45;
     [SerializeField] private float onAngle = 135;
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before any Start, so a Switch from another Start finds the rotations set.
+    void Awake()
     {
         // The -90 x tilt is kept in both rotations; only the y angle changes.
         Vector3 euler = new Vector3(-90, 0, 0);

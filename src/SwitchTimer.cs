@@ -35,10 +35,10 @@ public class SwitchTimer : SwitchTarget
             {
                 // Uses global Time.time, not time; with offset 1, total 4, on 1, the target is on
                 // for t from 1 to 2, 5 to 6, and so on.
-                if (active[i] != ((Time.time - offsets[i]) % timeTotal[i]) < timeOn[i])
+                if (active[i] != Mathf.Repeat(Time.time - offsets[i], timeTotal[i]) < timeOn[i])
                 {
-                    active[i] = ((Time.time - offsets[i]) % timeTotal[i]) < timeOn[i];
-                    targets[i].Switch(((Time.time - offsets[i]) % timeTotal[i]) < timeOn[i]);
+                    active[i] = Mathf.Repeat(Time.time - offsets[i], timeTotal[i]) < timeOn[i];
+                    targets[i].Switch(Mathf.Repeat(Time.time - offsets[i], timeTotal[i]) < timeOn[i]);
                 }
             }
         }

@@ -23,6 +23,9 @@ public class TutorialBox : MonoBehaviour {
     /// event.
     /// </summary>
     void OnDisable() {
-        GameObject.Find("Tutorial Text").GetComponent<Text>().text = string.Empty;
+        GameObject text = GameObject.Find("Tutorial Text");
+        if (text) {
+            text.GetComponent<Text>().text = string.Empty;
+        }
     }
 }

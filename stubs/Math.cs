@@ -137,5 +137,6 @@ namespace UnityEngine
 
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Clamp01(float f) => Math.Max(0, Math.Min(1, f));
+        public static float Repeat(float t, float length) => t - (float)Math.Floor(t / length) * length;
     }
 }

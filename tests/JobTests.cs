@@ -115,6 +115,16 @@ public class JobTests
         Run("wait 0.02");
         Assert.Equal(0, beam.positionCount);
         Assert.True(mesh.activeSelf);
+        Find("Laser").GetComponent<Laser>().Switch(false);
+        Find("Laser").localRotation = Quaternion.Euler(90, 0, 0);
+        for (int z = 4; z < 9; z += 4)
+        {
+            GameObject m = new GameObject("Facing Mirror") { tag = "Mirror" };
+            m.AddComponent<BoxCollider>();
+            m.transform.position = new Vector3(0, 1, z);
+        }
+        Run("wait 0.02");
+        Assert.Equal(101, beam.positionCount);
     }
 
     [Fact]
@@ -127,6 +137,11 @@ public class JobTests
         Assert.True(mirror.localRotation == Quaternion.Euler(-90, 135, 0));
         Run("press KeypadEnter Keypad0");
         Assert.True(mirror.localRotation == Quaternion.Euler(-90, 45, 0));
+        SwitchSensor sensor = new GameObject("Early Sensor").AddComponent<SwitchSensor>();
+        SwitchMirror late = new GameObject("Late Mirror").AddComponent<SwitchMirror>();
+        Host.Set(sensor, "targets", new SwitchTarget[] { late });
+        Run("wait 0.1");
+        Assert.True(late.transform.localRotation == Quaternion.Euler(-90, 45, 0));
     }
 
     [Fact]
@@ -146,7 +161,7 @@ public class JobTests
     {
         Run("press KeypadEnter Keypad1", "move 20 1 3 0", "wait 3");
         Assert.Equal(0.05, TrapDoorZ, 3);
-        Run("press KeypadEnter Keypad1");
+        Run("press KeypadEnter Keypad1", "wait 1");
         Assert.Equal(2, TrapDoorZ);
         Host.Set(Find("Trap Door").GetComponent<SwitchTrapDoor>(), "invert", true);
         Run("press KeypadEnter Keypad1");
@@ -164,6 +179,26 @@ public class JobTests
         Assert.Equal(0.05, TrapDoorZ, 3);
         Run("wait 0.6");
         Assert.True(TrapDoorZ > 0.3);
+        SwitchDelay delay = Find("Delay").GetComponent<SwitchDelay>();
+        Counter counter = new GameObject("Counter").AddComponent<Counter>();
+        Host.Set(delay, "targets", new SwitchTarget[] { counter });
+        delay.Switch(false);
+        Run("wait 0.5");
+        delay.Switch(true);
+        Run("wait 0.6");
+        delay.Switch(false);
+        delay.Switch(true);
+        Run("wait 0.4");
+        Assert.Equal(1, counter.calls);
+    }
+
+    public class Counter : SwitchTarget
+    {
+        public int calls;
+        public override void Switch(bool activated) => calls++;
+        public override void ResetLevel()
+        {
+        }
     }
 
     [Fact]
