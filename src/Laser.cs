@@ -42,8 +42,8 @@ public class Laser : SwitchTarget
         // mirrors facing each other do not loop forever.
         do
         {
-            // Layer mask -5 has every bit set except bit 2, and triggers are ignored.
-            Physics.Raycast(pos, dir, out hit, 100f, -5, QueryTriggerInteraction.Ignore);
+            // Triggers are ignored.
+            Physics.Raycast(pos, dir, out hit, 100f, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore);
             if (hit.transform != null)
             {
                 pos = hit.point;

@@ -55,7 +55,7 @@ public class PlayerController : MonoBehaviour
     {
         RaycastHit hit;
         // Triggers are ignored, so hints and finishes don't block the reach.
-        if (!Physics.Raycast(transform.position, transform.forward, out hit, reach, -5, QueryTriggerInteraction.Ignore))
+        if (!Physics.Raycast(transform.position, transform.forward, out hit, reach, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore))
         {
             return;
         }

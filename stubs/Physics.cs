@@ -40,9 +40,11 @@ namespace UnityEngine
 
     public static class Physics
     {
+        public const int DefaultRaycastLayers = ~(1 << 2);
+
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
         {
-            return Raycast(origin, direction, out _, maxDistance, -5, QueryTriggerInteraction.UseGlobal);
+            return Raycast(origin, direction, out _, maxDistance, DefaultRaycastLayers, QueryTriggerInteraction.UseGlobal);
         }
 
         // The nearest enabled box of an active object on a layer of the mask; a box that the ray
