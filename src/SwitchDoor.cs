@@ -13,7 +13,7 @@ public class SwitchDoor : SwitchTarget
     // Start is called before the first frame update
     void Start()
     {
-        doorPosition = Door.transform.localPosition;
+        doorPosition = Door.localPosition;
         doorPosition = new Vector3(2, 0, 0.5f);
     }
 

@@ -17,7 +17,7 @@ public class SwitchPlasma : SwitchTarget
             mesh.gameObject.SetActive(active ^ invert);
         }
         // Disabling the collider keeps a hidden plasma from resetting the player.
-        GetComponent<Collider>().enabled = active ^ invert; ;
+        GetComponent<Collider>().enabled = active ^ invert;
     }
 
     // Update is called once per frame
@@ -28,7 +28,7 @@ public class SwitchPlasma : SwitchTarget
             float offset = 0;
             foreach (Transform mesh in meshes)
             {
-                mesh.transform.localPosition = new Vector3(2, Mathf.Sin(Time.time * .5f + offset) * .2f + .2f, 2);
+                mesh.localPosition = new Vector3(2, Mathf.Sin(Time.time * .5f + offset) * .2f + .2f, 2);
                 // Each mesh is a quarter cycle behind the last, giving a wave that bobs between 0
                 // and 0.4.
                 offset += Mathf.PI / 2;
@@ -44,16 +44,16 @@ public class SwitchPlasma : SwitchTarget
         {
             mesh.gameObject.SetActive(!invert);
         }
-        GetComponent<Collider>().enabled = !invert; ;
+        GetComponent<Collider>().enabled = !invert;
     }
     public override void Switch(bool activated)
     {
-        this.active = activated;
+        active = activated;
         foreach (Transform mesh in meshes)
         {
             mesh.gameObject.SetActive(active ^ invert);
         }
-        GetComponent<Collider>().enabled = active ^ invert; ;
+        GetComponent<Collider>().enabled = active ^ invert;
         Debug.Log("switched " + (active ^ invert));
     }
     private void OnTriggerEnter(Collider c)
