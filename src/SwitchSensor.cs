@@ -20,9 +20,9 @@ public class SwitchSensor : SwitchTarget
     public override void Switch(bool activated)
     {
         active = activated ^ invert;
-        foreach(SwitchTarget child in targets)
+        foreach(SwitchTarget target in targets)
         {
-            child.Switch(active);
+            target.Switch(active);
         }
     }
 }

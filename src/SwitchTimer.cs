@@ -11,17 +11,17 @@ public class SwitchTimer : SwitchTarget
     [SerializeField] float[] offsets;
     [SerializeField] float[] timeOn;
     [SerializeField] float[] timeTotal;
-    bool[] active;
+    bool[] states;
     bool isActive;
     float time;
     // Start is called before the first frame update
     void Start()
     {
         isActive = invert;
-        active = new bool[timeOn.Length];
-        for (int i = 0; i < active.Length; i++)
+        states = new bool[timeOn.Length];
+        for (int i = 0; i < states.Length; i++)
         {
-            active[i] = false;
+            states[i] = false;
         }
     }
 
@@ -31,13 +31,13 @@ public class SwitchTimer : SwitchTarget
         if (isActive)
         {
             time += Time.deltaTime;
-            for (int i = 0; i < active.Length; i++)
+            for (int i = 0; i < states.Length; i++)
             {
                 // Uses global Time.time, not time; with offset 1, total 4, on 1, the target is on
                 // for t from 1 to 2, 5 to 6, and so on.
-                if (active[i] != Mathf.Repeat(Time.time - offsets[i], timeTotal[i]) < timeOn[i])
+                if (states[i] != Mathf.Repeat(Time.time - offsets[i], timeTotal[i]) < timeOn[i])
                 {
-                    active[i] = Mathf.Repeat(Time.time - offsets[i], timeTotal[i]) < timeOn[i];
+                    states[i] = Mathf.Repeat(Time.time - offsets[i], timeTotal[i]) < timeOn[i];
                     targets[i].Switch(Mathf.Repeat(Time.time - offsets[i], timeTotal[i]) < timeOn[i]);
                 }
             }
